@@ -74,10 +74,9 @@ namespace SchoolBookAndroid.Droid
                if (e.Url.Contains("userName="))
                {
 
-                   // IndexOf finds the first "=" anywhere in the URL, not only the one after
-                   // userName, so the value is everything after that first "=". For
+                   // The value is everything after the "=" of "userName=". For
                    // "...?userName=jane" this gives "jane".
-                   var index = e.Url.IndexOf("=", StringComparison.CurrentCultureIgnoreCase);
+                   var index = e.Url.IndexOf("=", e.Url.IndexOf("userName="), StringComparison.CurrentCultureIgnoreCase);
                    string result = e.Url.Substring(index + 1);
                    // A value of two or more characters that starts and ends with the same 'O' or
                    // 'N' loses both; "NjaneN" becomes "jane". Single characters are kept as is.

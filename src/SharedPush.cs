@@ -1,0 +1,12 @@
+using Com.OneSignal;
+
+namespace SchoolBookAndroid.Droid
+{
+    static class SharedPush
+    {
+        public static OneSignal GetOneSignalCurrent()
+        {
+            return OneSignal.Current;
+        }
+    }
+}
