@@ -74,10 +74,10 @@ namespace SchoolBookAndroid.Droid
                if (e.Url.Contains("userName="))
                {
 
-                   // The value is everything after the "=" of "userName=". For
+                   // The value lies between "userName=" and any "&". For
                    // "...?userName=jane" this gives "jane".
                    var index = e.Url.IndexOf("=", e.Url.IndexOf("userName="), StringComparison.CurrentCultureIgnoreCase);
-                   string result = e.Url.Substring(index + 1);
+                   string result = e.Url.Substring(index + 1).Split('&')[0];
                    // A value of two or more characters that starts and ends with the same 'O' or
                    // 'N' loses both; "NjaneN" becomes "jane". Single characters are kept as is.
                    if (result.Length > 1 && result[0] == result[result.Length - 1])
